@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class TurboQuit : MonoBehaviour {
+
+	float elapsedTime;
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		Time.timeScale = 1;
+		elapsedTime+=Time.deltaTime;
+		if(elapsedTime > 6){
+			Application.Quit();
+		}
+		Screen.SetResolution(Random.Range(200, 1700), Random.Range(200, 1700),false);
+		Material mat = renderer.material;
+		Vector3 temp = Random.onUnitSphere;
+		mat.SetColor("_Color", new Color(temp.x, temp.y, temp.z));
+	}
+}
