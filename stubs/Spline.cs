@@ -1,0 +1,106 @@
+// Replacement for the spline asset: a smooth curve (Catmull-Rom) through its nodes, its length, the
+// closest point to a position, a custom value along it, and the wrap modes of its parameter.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SplineNode : MonoBehaviour {
+	public float customValue;
+
+	public Vector3 Position {
+		get { return transform.position; }
+		set { transform.position = value; }
+	}
+}
+
+public class Spline : MonoBehaviour {
+	// The nodes in path order; the curve passes through each one. t runs from 0 to 1 over the whole curve,
+	// an equal share for each segment between two nodes.
+	public List<SplineNode> splineNodesArray = new List<SplineNode>();
+
+	public float Length {
+		get {
+			float length = 0;
+			Vector3 last = GetPositionOnSpline(0);
+			int steps = 20 * Mathf.Max(1, splineNodesArray.Count - 1);
+			for (int i = 1; i <= steps; i++) {
+				Vector3 p = GetPositionOnSpline((float)i / steps);
+				length += Vector3.Distance(last, p);
+				last = p;
+			}
+			return length;
+		}
+	}
+
+	// Which segment a parameter falls in, and how far along it.
+	int Segment (float t, out float local) {
+		int segments = Mathf.Max(1, splineNodesArray.Count - 1);
+		float s = Mathf.Clamp01(t) * segments;
+		int i = Mathf.Min(Mathf.FloorToInt(s), segments - 1);
+		local = s - i;
+		return i;
+	}
+
+	Vector3 Node (int i) { return splineNodesArray[Mathf.Clamp(i, 0, splineNodesArray.Count - 1)].Position; }
+
+	public Vector3 GetPositionOnSpline (float t) {
+		if (splineNodesArray.Count == 0) return transform.position;
+		if (splineNodesArray.Count == 1) return Node(0);
+		float u;
+		int i = Segment(t, out u);
+		Vector3 p0 = Node(i - 1), p1 = Node(i), p2 = Node(i + 1), p3 = Node(i + 2);
+		float u2 = u * u, u3 = u2 * u;
+		return 0.5f * ((2 * p1) + (p2 - p0) * u + (2 * p0 - 5 * p1 + 4 * p2 - p3) * u2 + (3 * p1 - p0 - 3 * p2 + p3) * u3);
+	}
+
+	public Vector3 GetTangentToSpline (float t) {
+		float d = 0.001f;
+		Vector3 tangent = GetPositionOnSpline(Mathf.Min(t + d, 1)) - GetPositionOnSpline(Mathf.Max(t - d, 0));
+		return tangent.normalized;
+	}
+
+	public Quaternion GetOrientationOnSpline (float t) {
+		Vector3 tangent = GetTangentToSpline(t);
+		return tangent == Vector3.zero ? transform.rotation : Quaternion.LookRotation(tangent, transform.up);
+	}
+
+	public float GetCustomValueOnSpline (float t) {
+		if (splineNodesArray.Count == 0) return 0;
+		if (splineNodesArray.Count == 1) return splineNodesArray[0].customValue;
+		float u;
+		int i = Segment(t, out u);
+		return Mathf.Lerp(splineNodesArray[i].customValue, splineNodesArray[i + 1].customValue, u);
+	}
+
+	// A coarse search over [start, end] in steps of step, then iterations finer searches around the best.
+	public float GetClosestPointParam (Vector3 point, int iterations, float start, float end, float step) {
+		float best = start;
+		float bestDistance = float.PositiveInfinity;
+		for (int i = 0; i <= iterations; i++) {
+			for (float t = start; t <= end + step * 0.5f; t += step) {
+				float c = Mathf.Clamp(t, start, end);
+				float d = (GetPositionOnSpline(c) - point).sqrMagnitude;
+				if (d < bestDistance) { bestDistance = d; best = c; }
+			}
+			start = Mathf.Max(best - step, 0);
+			end = Mathf.Min(best + step, 1);
+			step /= 10;
+		}
+		return best;
+	}
+}
+
+public class SplineMesh : MonoBehaviour {
+	public int segmentCount = 50;
+}
+
+namespace SplineUtilities {
+	public static class SplineUtils {
+		public static float WrapValue (float v, float start, float end, WrapMode wMode) {
+			switch (wMode) {
+				case WrapMode.Loop: return start + Mathf.Repeat(v - start, end - start);
+				case WrapMode.PingPong: return start + Mathf.PingPong(v - start, end - start);
+				default: return Mathf.Clamp(v, start, end);
+			}
+		}
+	}
+}
