@@ -28,6 +28,8 @@ namespace UnityEngine {
 		public static bool quitRequested;
 		// Scripts' exceptions are logged and play goes on, as in the engine; they are counted here.
 		public static int exceptions;
+		// Whether the frame just run ended with a scene load.
+		public static bool LoadedThisFrame { get; private set; }
 
 		// --- what the host calls ---
 
@@ -61,6 +63,7 @@ namespace UnityEngine {
 		}
 
 		public static void Frame () {
+			LoadedThisFrame = false;
 			Input.NextFrame();
 			Time.NextFrame();
 			RunStarts();
@@ -419,6 +422,7 @@ namespace UnityEngine {
 			int index = pendingLoad;
 			pendingLoad = -1;
 			if (index < 0) return;
+			LoadedThisFrame = true;
 			foreach (GameObject go in SceneObjects())
 				if (go.transform.parent == null && !go.keepOnLoad) MarkDestroyed(go);
 			coroutines.RemoveAll(c => c.owner.destroyed);
