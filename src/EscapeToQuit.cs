@@ -1,5 +1,5 @@
 /*
- * Checks each frame whether the Escape key has just been released.
+ * Quits the game when the Escape key is released.
  */
 using UnityEngine;
 
@@ -10,6 +10,7 @@ public class EscapeToQuit : MonoBehaviour {
     {
         if (Input.GetKeyUp(KeyCode.Escape))
         {
+            Application.Quit();
         }
     }
 }

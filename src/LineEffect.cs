@@ -155,8 +155,8 @@ public class Trail : MonoBehaviour {
 			Vector3 toCam = RM.C.transform.position;
 			foreach ( Point point in shatterPoints ) {
 				Vector3 lineDir = Vector3.zero;
-				if ( index == 0 ) lineDir = point.position - points[index+1].position; // Get direction vector from next point to this point
-				else lineDir = points[index - 1].position - point.position; // Get direction vector from prev point to this point
+				if ( index == 0 ) lineDir = point.position - shatterPoints[index+1].position; // Get direction vector from next point to this point
+				else lineDir = shatterPoints[index - 1].position - point.position; // Get direction vector from prev point to this point
 				
 				Vector3 dirToCam = toCam - point.position; // Get direction vector from point to camera
 				
@@ -165,7 +165,7 @@ public class Trail : MonoBehaviour {
 				verts[index * 2 + 0] = point.position + normal * (size * 0.5f);
 				verts[index * 2 + 1] = point.position + -normal * (size * 0.5f);
 				
-				if ( index > 0 && !points[index-1].lineBreak ) {
+				if ( index > 0 && !shatterPoints[index-1].lineBreak ) {
 					tris[(index - 1) * 6 + 0] = index * 2 - 2;
 					tris[(index - 1) * 6 + 1] = index * 2 - 1;
 					tris[(index - 1) * 6 + 2] = index * 2;

@@ -20,5 +20,7 @@ public class StrideShatter : MonoBehaviour {
 		verts[0] = transform.InverseTransformPoint (p1);
 		verts[1] = transform.InverseTransformPoint (p2);
 		verts[2] = transform.InverseTransformPoint (p3);
+		mesh.vertices = verts;
+		mesh.triangles = tris;
 	}
 }
