@@ -7,7 +7,8 @@ using System.IO;
 using UnityEngine;
 
 public static class Program {
-	static TextWriter output = Console.Out;
+	// Where the status lines go; the tests point it elsewhere.
+	public static TextWriter output = Console.Out;
 
 	public static int Main (string[] args) {
 		string prefs = Environment.GetEnvironmentVariable("PREFS_FILE");
@@ -35,8 +36,8 @@ public static class Program {
 		if (Engine.quitRequested) output.WriteLine("quit");
 	}
 
-	// Runs one command; false ends the program.
-	static bool Command (string line) {
+	// Runs one command; false ends the program. The tests drive the game through these same commands.
+	public static bool Command (string line) {
 		if (line.Length == 0 || line.StartsWith("#")) return true;
 		string[] words = line.Split(' ');
 		string rest = line.Substring(words[0].Length).Trim();

@@ -1,0 +1,31 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one global world: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts a scene of the example with a fresh PlayerPrefs file and drives it with the host's commands.
+public static class Play {
+	public static string PrefsFile;
+
+	public static void Fresh () {
+		PrefsFile = Path.Combine(Path.GetTempPath(), "prefs-test-" + System.Guid.NewGuid().ToString("N") + ".txt");
+		PlayerPrefs.path = PrefsFile;
+		Debug.writer = TextWriter.Null;
+		Program.output = TextWriter.Null;
+		World.Setup();
+	}
+
+	public static void Start (string scene) {
+		Fresh();
+		Engine.LoadScene(scene);
+	}
+
+	// Runs the host's commands (hold, release, tap, axis, mouse, type, click, screen, walk, frames).
+	public static void Run (params string[] commands) {
+		foreach (string c in commands) Program.Command(c);
+	}
+
+	public static void Frames (int count) { Run("frames " + count); }
+}
