@@ -16,7 +16,7 @@ namespace UnityEngine {
 		public bool loop;
 		public float volume = 1;
 		public float pitch = 1;
-		float playEnds;
+		float playStart;
 		bool playing;
 		List<float> oneShotEnds = new List<float>();
 
@@ -28,7 +28,7 @@ namespace UnityEngine {
 
 		public bool isPlaying {
 			get {
-				if (playing && (loop || Now < playEnds)) return true;
+				if (playing && (loop || Now < playStart + Run(clip))) return true;
 				foreach (float end in oneShotEnds) if (Now < end) return true;
 				return false;
 			}
@@ -37,7 +37,7 @@ namespace UnityEngine {
 		public void Play () {
 			if (clip == null) return;
 			playing = true;
-			playEnds = Now + Run(clip);
+			playStart = Now;
 			if (started != null) started(this, clip);
 		}
 		public void Stop () { playing = false; oneShotEnds.Clear(); }
