@@ -100,7 +100,10 @@ public static class Program {
 			s += string.Format(CultureInfo.InvariantCulture, " pos ({0:F1}, {1:F1}, {2:F1}) speed {3:F1} grounded {4} rewinding {5} wipeout {6}", p.x, p.y, p.z, RM.P.GetSpeed(), RM.P.grounded, RM.P.rewinding, RM.P.eatingIt);
 		}
 		output.WriteLine(s);
-		foreach (TextMesh t in (TextMesh[])UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))
-			if (t.renderer.enabled && t.text.Length > 0) output.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " / "));
+		foreach (TextMesh t in (TextMesh[])UnityEngine.Object.FindObjectsOfType(typeof(TextMesh))) {
+			// The menu's texts are seen only through the Menu Camera, while the menu is open.
+			bool inClosedMenu = RM.M != null && !RM.M.activated && t.transform.root == RM.M.transform.root;
+			if (t.renderer.enabled && t.text.Length > 0 && !inClosedMenu) output.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " / "));
+		}
 	}
 }
