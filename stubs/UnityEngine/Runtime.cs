@@ -26,7 +26,8 @@ namespace UnityEngine {
 			realtimeSinceStartup += frame;
 		}
 		internal static void LevelLoaded () { timeSinceLevelLoad = 0; }
-		internal static void Reset () { scaledDelta = 0; timeScale = 1; fixedDeltaTime = 0.02f; time = 0; timeSinceLevelLoad = 0; realtimeSinceStartup = 0; frameCount = 0; }
+		// The real-time clock runs on across resets, as a process's clock does.
+		internal static void Reset () { scaledDelta = 0; timeScale = 1; fixedDeltaTime = 0.02f; time = 0; timeSinceLevelLoad = 0; frameCount = 0; }
 	}
 
 	public class AsyncOperation : YieldInstruction {
