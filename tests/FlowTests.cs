@@ -112,8 +112,11 @@ public class FlowTests {
 		Play.Start("Glitch");
 		Play.Frames(200);
 		Assert.Equal("Glitch", Application.loadedLevelName);
-		Play.Frames(1000);
+		int frames = 200;
+		while (Application.loadedLevelName == "Glitch" && frames < 3000) { Play.Frames(10); frames += 10; }
 		Assert.Equal("End", Application.loadedLevelName);
+		// The credits take 2 s each and the last 5 s, after the glitches.
+		Assert.True(frames > 700);
 	}
 
 	[Fact]

@@ -44,6 +44,7 @@ namespace UnityEngine {
 			prefabBuilders.Clear(); prefabs.Clear(); scenes.Clear();
 			building = 0; templates = 0; pendingLoad = -1; fixedTime = 0; quitRequested = false; exceptions = 0;
 			Time.Reset(); Input.Reset(); Screen.Reset(); Application.Reset(); Physics.Reset();
+			Random.seed = 1;
 			QualitySettings.vSyncCount = 0; QualitySettings.antiAliasing = 0; RenderSettings.fog = false;
 		}
 
