@@ -359,8 +359,9 @@ namespace UnityEngine {
 	public static class Random {
 		static System.Random rng = new System.Random(1);
 		public static int seed { set { rng = new System.Random(value); } }
-		public static float value { get { return (float)rng.NextDouble(); } }
-		public static float Range (float min, float max) { return min + (max - min) * (float)rng.NextDouble(); }
+		// From 0 to 1, both included.
+		public static float value { get { return rng.Next(0, 16777217) / 16777216f; } }
+		public static float Range (float min, float max) { return min + (max - min) * value; }
 		public static int Range (int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float RandomRange (float min, float max) { return Range(min, max); }
 		public static int RandomRange (int min, int max) { return Range(min, max); }
