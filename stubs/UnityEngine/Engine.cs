@@ -36,7 +36,6 @@ namespace UnityEngine {
 		public static void RegisterScene (string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 		public static void RegisterPrefab (string name, Func<GameObject> build) { prefabBuilders[name] = build; }
 		public static int SceneCount { get { return scenes.Count; } }
-		public static string SceneName (int index) { return scenes[index].Key; }
 
 		// Empties the world: objects, scenes, prefabs, time and input (not the scripts' own statics).
 		public static void Reset () {
@@ -425,7 +424,7 @@ namespace UnityEngine {
 			if (index < 0) return;
 			LoadedThisFrame = true;
 			foreach (GameObject go in SceneObjects())
-				if (go.transform.parent == null && !go.keepOnLoad) MarkDestroyed(go);
+				if (go.transform.parent == null) MarkDestroyed(go);
 			coroutines.RemoveAll(c => c.owner.destroyed);
 			invokes.RemoveAll(i => i.owner.destroyed);
 			destroys.Clear();

@@ -60,9 +60,6 @@ namespace UnityEngine {
 		public static bool GetKeyUp (KeyCode key) { return !now.Contains(key.ToString()) && before.Contains(key.ToString()); }
 		public static bool GetButton (string name) { return now.Contains(name); }
 		public static bool GetButtonDown (string name) { return now.Contains(name) && !before.Contains(name); }
-		public static bool GetButtonUp (string name) { return !now.Contains(name) && before.Contains(name); }
-		public static bool GetMouseButton (int button) { return now.Contains("Mouse" + button); }
-		public static bool GetMouseButtonDown (int button) { return now.Contains("Mouse" + button) && !before.Contains("Mouse" + button); }
 		public static bool GetMouseButtonUp (int button) { return !now.Contains("Mouse" + button) && before.Contains("Mouse" + button); }
 		public static float GetAxis (string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
 		public static float GetAxisRaw (string name) { return GetAxis(name); }

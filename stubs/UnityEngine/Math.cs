@@ -7,7 +7,6 @@ namespace UnityEngine {
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 one { get { return new Vector2(1, 1); } }
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y); } }
 		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
@@ -22,7 +21,6 @@ namespace UnityEngine {
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3 (float x, float y) { this.x = x; this.y = y; this.z = 0; }
 		public float this[int i] {
 			get { return i == 0 ? x : i == 1 ? y : z; }
 			set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
@@ -32,35 +30,24 @@ namespace UnityEngine {
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { return Normalize(this); } }
-		public void Normalize () { this = Normalize(this); }
-		public void Set (float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
 		public static Vector3 Normalize (Vector3 v) { float m = v.magnitude; return m > 1e-5f ? v / m : zero; }
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static float SqrMagnitude (Vector3 v) { return v.sqrMagnitude; }
-		public static float Magnitude (Vector3 v) { return v.magnitude; }
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Min (Vector3 a, Vector3 b) { return new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z)); }
 		public static Vector3 Max (Vector3 a, Vector3 b) { return new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z)); }
-		public static Vector3 Project (Vector3 v, Vector3 n) { float d = Dot(n, n); return d < 1e-12f ? zero : n * (Dot(v, n) / d); }
 		public static float Angle (Vector3 a, Vector3 b) {
 			float d = Mathf.Sqrt(a.sqrMagnitude * b.sqrMagnitude);
 			if (d < 1e-15f) return 0;
 			return Mathf.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * Mathf.Rad2Deg;
 		}
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 Slerp (Vector3 a, Vector3 b, float t) { return Lerp(a, b, t); }
-		public static Vector3 MoveTowards (Vector3 a, Vector3 b, float d) {
-			Vector3 v = b - a; float m = v.magnitude;
-			return (m <= d || m == 0) ? b : a + v / m * d;
-		}
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -176,10 +163,6 @@ namespace UnityEngine {
 			float wa = Mathf.Sin((1 - t) * th) / s, wb = Mathf.Sin(t * th) / s;
 			return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
 		}
-		public static Quaternion RotateTowards (Quaternion a, Quaternion b, float maxDegrees) {
-			float angle = Angle(a, b);
-			return angle <= maxDegrees || angle == 0 ? b : Slerp(a, b, maxDegrees / angle);
-		}
 		public static Quaternion operator * (Quaternion a, Quaternion b) {
 			return new Quaternion(
 				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -204,39 +187,28 @@ namespace UnityEngine {
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public const float Infinity = float.PositiveInfinity;
-		public const float Epsilon = float.Epsilon;
 		public static float Sin (float f) { return (float)Math.Sin(f); }
 		public static float Cos (float f) { return (float)Math.Cos(f); }
 		public static float Tan (float f) { return (float)Math.Tan(f); }
 		public static float Asin (float f) { return (float)Math.Asin(f); }
 		public static float Acos (float f) { return (float)Math.Acos(f); }
-		public static float Atan (float f) { return (float)Math.Atan(f); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt(f); }
 		public static float Pow (float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Exp (float f) { return (float)Math.Exp(f); }
 		public static float Abs (float f) { return Math.Abs(f); }
 		public static int Abs (int i) { return Math.Abs(i); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static int Min (int a, int b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
-		public static float Sign (float f) { return f >= 0 ? 1 : -1; }
 		public static float Floor (float f) { return (float)Math.Floor(f); }
-		public static float Ceil (float f) { return (float)Math.Ceiling(f); }
-		public static float Round (float f) { return (float)Math.Round(f); }
 		public static int FloorToInt (float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt (float f) { return (int)Math.Ceiling(f); }
-		public static int RoundToInt (float f) { return (int)Math.Round(f); }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp(v, 0, 1); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float InverseLerp (float a, float b, float v) { return a != b ? Clamp01((v - a) / (b - a)) : 0; }
 		public static float Repeat (float t, float length) { return t - Floor(t / length) * length; }
 		public static float PingPong (float t, float length) { t = Repeat(t, length * 2); return length - Abs(t - length); }
-		public static float MoveTowards (float a, float b, float d) { return Abs(b - a) <= d ? b : a + Sign(b - a) * d; }
-		public static bool Approximately (float a, float b) { return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8); }
 		public static float DeltaAngle (float a, float b) { float d = Repeat(b - a, 360); return d > 180 ? d - 360 : d; }
 		public static float LerpAngle (float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
 	}
@@ -248,12 +220,9 @@ namespace UnityEngine {
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
-		public static Color green { get { return new Color(0, 1, 0, 1); } }
 		public static Color blue { get { return new Color(0, 0, 1, 1); } }
 		public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f, 1); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color gray { get { return grey; } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color Lerp (Color x, Color y, float t) {
 			t = Mathf.Clamp01(t);
 			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
@@ -274,25 +243,16 @@ namespace UnityEngine {
 	public struct Rect {
 		public float x, y, width, height;
 		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
-		public float yMax { get { return y + height; } }
-		public bool Contains (Vector3 p) { return p.x >= x && p.x < xMax && p.y >= y && p.y < yMax; }
 	}
 
 	public struct Bounds {
 		public Vector3 center, extents;
 		public Bounds (Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get { return extents * 2; } set { extents = value * 0.5f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 		public void Encapsulate (Vector3 p) {
 			Vector3 lo = Vector3.Min(min, p), hi = Vector3.Max(max, p);
 			center = (lo + hi) * 0.5f; extents = (hi - lo) * 0.5f;
-		}
-		public bool Contains (Vector3 p) {
-			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
 		}
 	}
 
@@ -300,9 +260,7 @@ namespace UnityEngine {
 		public Vector3 normal;
 		public float distance;
 		public Plane (Vector3 inNormal, Vector3 inPoint) { normal = Vector3.Normalize(inNormal); distance = -Vector3.Dot(normal, inPoint); }
-		public Plane (Vector3 inNormal, float d) { normal = Vector3.Normalize(inNormal); distance = d; }
 		public float GetDistanceToPoint (Vector3 p) { return Vector3.Dot(normal, p) + distance; }
-		public bool GetSide (Vector3 p) { return GetDistanceToPoint(p) > 0; }
 	}
 
 	public struct Ray {
@@ -310,7 +268,6 @@ namespace UnityEngine {
 		public Vector3 origin;
 		public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; dir = Vector3.Normalize(direction); }
 		public Vector3 direction { get { return dir; } set { dir = Vector3.Normalize(value); } }
-		public Vector3 GetPoint (float d) { return origin + dir * d; }
 	}
 
 	public struct Resolution {
@@ -322,7 +279,6 @@ namespace UnityEngine {
 
 	public struct Keyframe {
 		public float time, value, inTangent, outTangent;
-		public Keyframe (float time, float value) { this.time = time; this.value = value; inTangent = 0; outTangent = 0; }
 		public Keyframe (float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 	}
 
@@ -332,11 +288,6 @@ namespace UnityEngine {
 	public class AnimationCurve {
 		public Keyframe[] keys;
 		public AnimationCurve (params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-		public int length { get { return keys.Length; } }
-		public static AnimationCurve Linear (float t0, float v0, float t1, float v1) {
-			float s = (v1 - v0) / (t1 - t0);
-			return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0));
-		}
 		public float Evaluate (float t) {
 			if (keys.Length == 0) return 0;
 			if (t <= keys[0].time) return keys[0].value;
@@ -364,14 +315,11 @@ namespace UnityEngine {
 		public static float Range (float min, float max) { return min + (max - min) * value; }
 		public static int Range (int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float RandomRange (float min, float max) { return Range(min, max); }
-		public static int RandomRange (int min, int max) { return Range(min, max); }
 		public static Vector3 onUnitSphere {
 			get {
 				float z = Range(-1f, 1f), a = Range(0f, 2 * Mathf.PI), r = Mathf.Sqrt(1 - z * z);
 				return new Vector3(r * Mathf.Cos(a), r * Mathf.Sin(a), z);
 			}
 		}
-		public static Vector3 insideUnitSphere { get { return onUnitSphere * Mathf.Pow(value, 1f / 3); } }
-		public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
 	}
 }

@@ -32,11 +32,6 @@ namespace UnityEngine {
 			if (IsNull(obj)) return;
 			Engine.QueueDestroy(obj, Time.time + t);
 		}
-		public static void DestroyImmediate (Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DontDestroyOnLoad (Object obj) {
-			GameObject go = obj as GameObject ?? (obj as Component).gameObject;
-			go.keepOnLoad = true;
-		}
 
 		public static Object Instantiate (Object original) { return Engine.Clone(original, false, Vector3.zero, Quaternion.identity); }
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, true, position, rotation); }
@@ -51,20 +46,17 @@ namespace UnityEngine {
 			for (int i = 0; i < found.Count; i++) a.SetValue(found[i], i);
 			return (Object[])a;
 		}
-		public static Object FindObjectOfType (Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
 	}
 
 	public sealed class GameObject : Object {
 		[NonSerialized] internal List<Component> components = new List<Component>();
 		[NonSerialized] internal bool active = true;
 		[NonSerialized] internal bool template;
-		[NonSerialized] internal bool keepOnLoad;
 		[NonSerialized] Transform t;
 		public string tag = "Untagged";
 		public int layer;
 
 		public GameObject () : this("New Game Object") { }
-		public GameObject (string name) : this(name, new Type[0]) { }
 		public GameObject (string name, params Type[] components) {
 			this.name = name;
 			Engine.Register(this);
@@ -77,7 +69,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && (t.parent == null || t.parent.gameObject.activeInHierarchy); } }
-		public bool CompareTag (string tag) { return this.tag == tag; }
 
 		public void SetActive (bool value) {
 			if (active == value) return;
@@ -141,7 +132,6 @@ namespace UnityEngine {
 			return null;
 		}
 		public static GameObject FindGameObjectWithTag (string tag) { GameObject[] all = FindGameObjectsWithTag(tag); return all.Length > 0 ? all[0] : null; }
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag (string tag) {
 			List<GameObject> list = new List<GameObject>();
 			foreach (GameObject go in Engine.SceneObjects()) if (go.tag == tag && go.activeInHierarchy) list.Add(go);
@@ -155,7 +145,6 @@ namespace UnityEngine {
 		public Transform transform { get { return go.transform; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public bool CompareTag (string tag) { return go.tag == tag; }
-		public Component GetComponent (Type type) { return go.GetComponent(type); }
 		public T GetComponent<T> () where T : Component { return go.GetComponent<T>(); }
 		public T[] GetComponents<T> () where T : Component { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T> () where T : Component { return go.GetComponentInChildren<T>(); }
@@ -166,8 +155,6 @@ namespace UnityEngine {
 		public Collider collider { get { return go.collider; } }
 		public Animation animation { get { return go.animation; } }
 		public GUIText guiText { get { return go.guiText; } }
-		public void SendMessage (string methodName) { go.SendMessage(methodName); }
-		public void SendMessage (string methodName, object value) { go.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component {
@@ -204,12 +191,8 @@ namespace UnityEngine {
 		[NonSerialized] internal bool started;
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines () { Engine.StopCoroutines(this); }
 		public void Invoke (string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
 		public void InvokeRepeating (string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke () { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke (string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking (string methodName) { return Engine.IsInvoking(this, methodName); }
 		public static void print (object message) { Debug.Log(message); }
 	}
 
@@ -226,6 +209,5 @@ namespace UnityEngine {
 	public sealed class RequireComponent : Attribute {
 		public Type m_Type0, m_Type1;
 		public RequireComponent (Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent (Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine {
 		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public class Collider : Component {
@@ -34,7 +33,6 @@ namespace UnityEngine {
 		// The point of this collider nearest to p, and whether p lies inside it.
 		internal virtual Vector3 Closest (Vector3 p, out bool inside, out Vector3 insideNormal) { inside = false; insideNormal = Vector3.up; return p; }
 		internal virtual Bounds WorldBounds { get { return new Bounds(transform.position, Vector3.zero); } }
-		public Bounds bounds { get { return WorldBounds; } }
 	}
 
 	public class BoxCollider : Collider {
@@ -149,7 +147,6 @@ namespace UnityEngine {
 		internal Vector3 deltaV, deltaW;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 		public void AddForce (Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce (Vector3 force, ForceMode mode) { deltaV += Change(force, mode); }
@@ -210,19 +207,13 @@ namespace UnityEngine {
 			return hits.ToArray();
 		}
 		public static RaycastHit[] RaycastAll (Ray ray, float distance) { return RaycastAll(ray.origin, ray.direction, distance); }
-		public static RaycastHit[] RaycastAll (Ray ray) { return RaycastAll(ray.origin, ray.direction, Mathf.Infinity); }
 
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) {
 			RaycastHit[] hits = RaycastAll(origin, direction, distance);
 			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
 			return hits.Length > 0;
 		}
-		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, Mathf.Infinity); }
 		public static bool Raycast (Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(origin, direction, out h, distance); }
-		public static bool Raycast (Vector3 origin, Vector3 direction) { return Raycast(origin, direction, Mathf.Infinity); }
-		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray.origin, ray.direction, out hitInfo, distance); }
-		public static bool Raycast (Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity); }
-		public static bool Raycast (Ray ray, float distance) { return Raycast(ray.origin, ray.direction, distance); }
 
 		// Whether two colliders overlap; a box against a box is tested on their bounds.
 		static bool Overlap (Collider a, Collider b, out Vector3 push) {

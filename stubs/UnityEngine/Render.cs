@@ -12,11 +12,9 @@ namespace UnityEngine {
 
 	public class RenderTexture : Texture {
 		public int width, height;
-		public RenderTexture (int width, int height, int depth) { this.width = width; this.height = height; }
 	}
 
 	public static class Graphics {
-		public static void Blit (Texture source, RenderTexture dest) { }
 		public static void Blit (Texture source, RenderTexture dest, Material mat) { }
 	}
 
@@ -97,13 +95,11 @@ namespace UnityEngine {
 
 	public class LineRenderer : Renderer {
 		internal List<Vector3> positions = new List<Vector3>();
-		public int vertexCount { get { return positions.Count; } }
 		public void SetVertexCount (int count) {
 			while (positions.Count < count) positions.Add(Vector3.zero);
 			if (positions.Count > count) positions.RemoveRange(count, positions.Count - count);
 		}
 		public void SetPosition (int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition (int index) { return positions[index]; }
 	}
 
 	public class TrailRenderer : Renderer {
@@ -127,7 +123,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public void Clear () { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; tangents = new Vector4[0]; normals = new Vector3[0]; }
 
 		// Each vertex's normal is the mean of the normals of the triangles it belongs to.
 		public void RecalculateNormals () {
@@ -140,7 +135,6 @@ namespace UnityEngine {
 			for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
 			normals = n;
 		}
-		public void RecalculateBounds () { }
 	}
 
 	public class MeshFilter : Component {
@@ -173,7 +167,6 @@ namespace UnityEngine {
 	[RequireComponent(typeof(MeshRenderer))]
 	public class TextMesh : Component {
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	public class GUIText : Behaviour {
@@ -186,7 +179,5 @@ namespace UnityEngine {
 		float startedAt = float.NegativeInfinity;
 		public bool isPlaying { get { return Time.time - startedAt < length; } }
 		public bool Play () { startedAt = Time.time; return true; }
-		public bool Play (string animation) { return Play(); }
-		public void Stop () { startedAt = float.NegativeInfinity; }
 	}
 }

@@ -31,7 +31,6 @@ namespace UnityEngine {
 	}
 
 	public class AsyncOperation : YieldInstruction {
-		public bool isDone { get { return true; } }
 	}
 
 	public static class Application {
@@ -39,7 +38,6 @@ namespace UnityEngine {
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; }
 		public static bool isEditor { get { return false; } }
-		public static int levelCount { get { return Engine.SceneCount; } }
 		// The browser is a device: the host reads what was opened.
 		public static event Action<string> urlOpened;
 
@@ -50,7 +48,6 @@ namespace UnityEngine {
 			if (!Engine.RequestLoad(Engine.SceneIndex(name))) Debug.LogError("Level '" + name + "' is not in the build settings");
 		}
 		public static AsyncOperation LoadLevelAsync (int index) { LoadLevel(index); return new AsyncOperation(); }
-		public static AsyncOperation LoadLevelAsync (string name) { LoadLevel(name); return new AsyncOperation(); }
 		public static void Quit () { Engine.quitRequested = true; }
 		public static void OpenURL (string url) {
 			Debug.Log("OpenURL " + url);
@@ -67,12 +64,9 @@ namespace UnityEngine {
 		// Where log lines go; the host may point it elsewhere.
 		public static TextWriter writer = Console.Error;
 		public static void Log (object message) { writer.WriteLine(message); }
-		public static void LogWarning (object message) { writer.WriteLine("Warning: " + message); }
 		public static void LogError (object message) { writer.WriteLine("Error: " + message); }
-		public static void DrawRay (Vector3 start, Vector3 dir) { }
 		public static void DrawRay (Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay (Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void DrawLine (Vector3 start, Vector3 end, Color color) { }
 	}
 
 	public static class QualitySettings {
@@ -95,7 +89,6 @@ namespace UnityEngine {
 		public static int height { get; private set; }
 		public static bool fullScreen { get; set; }
 		public static bool lockCursor;
-		public static bool showCursor = true;
 		public static Resolution[] resolutions {
 			get {
 				int[,] modes = { { 640, 480 }, { 800, 600 }, { 1024, 768 }, { 1280, 720 }, { 1280, 800 }, { 1280, 1024 }, { 1366, 768 }, { 1440, 900 }, { 1600, 900 }, { 1680, 1050 }, { 1920, 1080 }, { 1920, 1200 } };
@@ -150,7 +143,6 @@ namespace UnityEngine {
 		public static string GetString (string key) { return GetString(key, ""); }
 		public static string GetString (string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static bool HasKey (string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey (string key) { Values.Remove(key); }
 		public static void DeleteAll () { Values.Clear(); }
 
 		public static void Save () {

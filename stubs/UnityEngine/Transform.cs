@@ -45,7 +45,6 @@ namespace UnityEngine {
 			}
 			return t;
 		}
-		public Transform FindChild (string name) { return Find(name); }
 
 		internal T ComponentInChildren<T> () where T : Component {
 			if (!gameObject.activeInHierarchy) return null;
@@ -88,9 +87,7 @@ namespace UnityEngine {
 
 		public void Translate (Vector3 v) { Translate(v, Space.Self); }
 		public void Translate (Vector3 v, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(v) : v; }
-		public void Translate (float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
-		public void Rotate (Vector3 eulers) { Rotate(eulers, Space.Self); }
 		public void Rotate (Vector3 eulers, Space relativeTo) {
 			Quaternion q = Quaternion.Euler(eulers);
 			if (relativeTo == Space.Self) localRotation = localRotation * q;
@@ -118,7 +115,5 @@ namespace UnityEngine {
 			Vector3 d = worldPosition - position;
 			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
 		}
-		public void LookAt (Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt (Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 	}
 }
