@@ -5,16 +5,9 @@ using Xunit;
 // Jobs 10 (perfect cubes), 11 (perfect strides), 12 (portals), 18 (level exits and resets) and 20 (location save
 // and spawn), through the example's main level and tutorial. A boost (X) runs 20 m/s straight along the way.
 public class LevelTests {
-	static List<string> heard = new List<string>();
-
-	static LevelTests () {
-		AudioSource.started += (source, clip) => heard.Add(clip.name);
-	}
-
 	// Starts the main level, turns by turn * 66 degrees after a second, and boosts (on frame 72).
 	static void Boosted (string turn) {
 		Play.Start("LoadMusic");
-		heard.Clear();
 		Play.Run("frames 60", "axis Mouse X " + turn, "frames 11", "axis Mouse X 0", "tap X");
 	}
 
@@ -64,7 +57,7 @@ public class LevelTests {
 	public void PerfectStride_UnlockedByCubesEnteredAtItsStartAndCompletedAtItsEnd () {
 		Play.Start("LoadMusic");
 		PerfectStrideScript stride = GameObject.Find("Perfect Stride").GetComponent<PerfectStrideScript>();
-		heard.Clear();
+		Play.Heard.Clear();
 		Play.Run("frames 60", "tap X", "frames 60");
 		Assert.False(stride.gameObject.activeSelf);
 		Play.Frames(20);
@@ -79,7 +72,7 @@ public class LevelTests {
 		Assert.True(stride.completed);
 		Assert.False(stride.gameObject.activeSelf);
 		Assert.Null(RM.PSC.activePerfectStride);
-		Assert.Contains("stride complete", heard);
+		Assert.Contains("stride complete", Play.Heard);
 		bool shattered = false;
 		foreach (ShatterBehavior s in (ShatterBehavior[])Object.FindObjectsOfType(typeof(ShatterBehavior)))
 			if (s.transform.position == stride.transform.position) shattered = true;
@@ -92,14 +85,14 @@ public class LevelTests {
 		PerfectStrideScript stride = GameObject.Find("Perfect Stride").GetComponent<PerfectStrideScript>();
 		Play.Run("frames 60", "tap X", "frames 140");
 		Assert.Same(stride.gameObject, RM.PSC.activePerfectStride);
-		heard.Clear();
+		Play.Heard.Clear();
 		Play.Run("hold Left Skate", "axis Mouse X 1", "frames 8", "axis Mouse X 0", "release Left Skate", "frames 40");
 		Assert.Null(RM.PSC.activePerfectStride);
 		Assert.Equal(1, stride.completetionPercent);
 		Assert.False(stride.completed);
 		Assert.True(stride.gameObject.activeSelf);
-		Assert.Contains("shatter", heard);
-		Assert.DoesNotContain("stride complete", heard);
+		Assert.Contains("shatter", Play.Heard);
+		Assert.DoesNotContain("stride complete", Play.Heard);
 	}
 
 	[Fact]
@@ -115,8 +108,8 @@ public class LevelTests {
 		Play.Run("tap X", "frames 2");
 		Assert.True(portal.unlocked);
 
-		FramesUntil(() => heard.Contains("teleport"), 300);
-		Assert.Contains("teleport", heard);
+		FramesUntil(() => Play.Heard.Contains("teleport"), 300);
+		Assert.Contains("teleport", Play.Heard);
 		Play.Frames(25);
 		Assert.Equal("LoadMusic", Application.loadedLevelName);
 		Assert.True(RM.C.GetComponent<Vignetting>().intensity > 300);
@@ -134,7 +127,7 @@ public class LevelTests {
 		Assert.True(Vector3.Distance(RM.PP, portal.transform.position) < 3);
 		Play.Frames(60);
 		Assert.False(portal.unlocked);
-		Assert.DoesNotContain("teleport", heard);
+		Assert.DoesNotContain("teleport", Play.Heard);
 		Assert.Equal("LoadMusic", Application.loadedLevelName);
 
 		// Straight through the stride, then a skating turn to the right at its end.

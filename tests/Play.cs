@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -8,12 +9,23 @@ using Xunit;
 // Starts a scene of the example with a fresh PlayerPrefs file and drives it with the host's commands.
 public static class Play {
 	public static string PrefsFile;
+	// The clips started since the scene was started, and those of them that the player's own sources played.
+	public static List<string> Heard = new List<string>(), PlayerHeard = new List<string>();
+
+	static Play () {
+		AudioSource.started += (source, clip) => {
+			Heard.Add(clip.name);
+			if (source.gameObject == RM.PO) PlayerHeard.Add(clip.name);
+		};
+	}
 
 	public static void Fresh () {
 		PrefsFile = Path.Combine(Path.GetTempPath(), "prefs-test-" + System.Guid.NewGuid().ToString("N") + ".txt");
 		PlayerPrefs.path = PrefsFile;
 		Debug.writer = TextWriter.Null;
 		Program.output = TextWriter.Null;
+		Heard.Clear();
+		PlayerHeard.Clear();
 		World.Setup();
 	}
 

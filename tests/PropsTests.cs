@@ -89,16 +89,12 @@ public class PropsTests {
 		Renderer hint = Find("Skate Hint").renderer;
 		Vector3 cubeStart = cube.position;
 		Quaternion mill = windmill.rotation;
-		int birds = 0;
-		System.Action<AudioSource, AudioClip> count = (source, clip) => { if (clip.name == "birds") birds++; };
-		AudioSource.started += count;
 		bool shown = hint.enabled;
 		Play.Frames(30);
 		Assert.NotEqual(shown, hint.enabled);
 		Assert.Equal(0.5, cube.position.y - cubeStart.y, 1);
 		Play.Frames(900);
-		AudioSource.started -= count;
-		Assert.True(birds > 0);
+		Assert.Contains("birds", Play.Heard);
 		Assert.True(Quaternion.Angle(mill, windmill.rotation) > 1);
 		Assert.NotEqual(Quaternion.identity, Find("joint6").localRotation);
 		Assert.True(Vector3.Angle(sign.forward, RM.C.transform.position - sign.position) < 1);

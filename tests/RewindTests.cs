@@ -84,17 +84,13 @@ public class RewindTests {
 	[Fact]
 	public void Water_UnderTheWaveFogSplashDrownAndAWipeOutUntilRewoundOut () {
 		Play.Start("LoadMusic");
-		List<string> heard = new List<string>();
-		System.Action<AudioSource, AudioClip> ear = (source, clip) => { if (source.gameObject == RM.PO) heard.Add(clip.name); };
-		AudioSource.started += ear;
 		// 40 m/s: off the ramp, over the floor's end and down into the water.
 		Play.Run("frames 10", "tap X", "frames 1", "tap X");
 		while (!RM.P.underWater && Time.frameCount < 900) Play.Frames(1);
-		AudioSource.started -= ear;
 		Assert.True(RM.P.underWater);
 		Assert.True(RenderSettings.fog);
-		Assert.Contains("water splash", heard);
-		Assert.Contains("water drown", heard);
+		Assert.Contains("water splash", Play.PlayerHeard);
+		Assert.Contains("water drown", Play.PlayerHeard);
 		Assert.False(RM.P.eatingIt);
 		Play.Frames(35);
 		Assert.True(RM.P.eatingIt);
@@ -134,16 +130,12 @@ public class RewindTests {
 	[Fact]
 	public void Sounds_SkatingJumpingDivingRewindingAndSmokingAreHeard () {
 		Play.Start("LoadMusic");
-		List<string> heard = new List<string>();
-		System.Action<AudioSource, AudioClip> ear = (source, clip) => { if (source.gameObject == RM.PO) heard.Add(clip.name); };
-		AudioSource.started += ear;
 		// Through the cubes, a cigarette, a jump, a dive back down, then a rewind.
 		Play.Run("frames 10", "tap X", "frames 5", "tap W", "frames 20", "tap Space", "frames 30", "hold Space", "frames 30",
 			"release Space", "frames 10", "hold Rewind", "frames 10");
-		AudioSource.started -= ear;
 		foreach (string clip in new string[] { "scraping", "cigarette", "jump", "wind", "dive", "landing", "freeze time", "rewind time", "unrewind time" })
-			Assert.Contains(clip, heard);
-		Assert.True(heard.Contains("collect one") || heard.Contains("collect two") || heard.Contains("collect three"));
+			Assert.Contains(clip, Play.PlayerHeard);
+		Assert.True(Play.PlayerHeard.Contains("collect one") || Play.PlayerHeard.Contains("collect two") || Play.PlayerHeard.Contains("collect three"));
 		Assert.True(Playing("rewind time"));
 		Assert.False(Playing("wind"));
 	}

@@ -131,12 +131,9 @@ public class SkatingTests {
 
 	// The clips the player's own sources start while the commands run.
 	static List<string> PlayerSounds (params string[] commands) {
-		List<string> heard = new List<string>();
-		System.Action<AudioSource, AudioClip> listen = (source, clip) => { if (source.gameObject == RM.PO) heard.Add(clip.name); };
-		AudioSource.started += listen;
-		try { Play.Run(commands); }
-		finally { AudioSource.started -= listen; }
-		return heard;
+		Play.PlayerHeard.Clear();
+		Play.Run(commands);
+		return new List<string>(Play.PlayerHeard);
 	}
 
 	[Fact]
