@@ -19,7 +19,7 @@ public class PerfectStrideCheck : MonoBehaviour {
 		{
 			Spline spline = activePerfectStride.GetComponent<Spline>();
 			
-			float param = SplineUtilities.SplineUtils.WrapValue(spline.GetClosestPointParam(RM.PP + RM.P.GetVelocity().normalized * 4, 1, 0, 1, 0.01f), 0f, 1f, 
+			float param = SplineUtilities.SplineUtils.WrapValue(spline.GetClosestPointParam(RM.PP + RM.PR.velocity.normalized * 4, 1, 0, 1, 0.01f), 0f, 1f, 
 				WrapMode.Clamp);
 			
 			activePerfectStride.GetComponent<PerfectStrideScript>().completetionPercent = 1 - param;

@@ -69,6 +69,10 @@ public class LevelTests {
 
 		FramesUntil(() => stride.completed, 120);
 		Assert.True(stride.completed);
+		// The look-ahead runs along the player's way, so the stride completes just before its end, not past it.
+		Spline path = stride.GetComponent<Spline>();
+		Vector3 end = path.splineNodesArray[path.splineNodesArray.Count - 1].Position;
+		Assert.True(Vector3.Dot(RM.PR.velocity, end - RM.PP) > 0);
 		Assert.False(stride.gameObject.activeSelf);
 		Assert.Null(RM.PSC.activePerfectStride);
 		Assert.Contains("stride complete", Play.Heard);
@@ -130,13 +134,17 @@ public class LevelTests {
 		Assert.Equal("LoadMusic", Application.loadedLevelName);
 
 		// Straight through the stride, then a skating turn to the right at its end.
-		Boosted("0");
+		Play.Start("LoadMusic");
+		PerfectStrideScript stride = GameObject.Find("Perfect Stride").GetComponent<PerfectStrideScript>();
+		Play.Run("frames 60", "tap X");
 		portal = GameObject.Find("Stride Portal").GetComponent<Teleport>();
-		Play.Frames(200);
-		Assert.False(portal.unlocked);
-		Play.Frames(20);
+		for (int i = 0; i < 300 && !stride.completed; i++) {
+			Assert.False(portal.unlocked);
+			Play.Frames(1);
+		}
+		Play.Frames(1);
 		Assert.True(portal.unlocked);
-		Play.Run("hold Left Skate", "axis Mouse X 1", "frames 3", "axis Mouse X 0", "release Left Skate", "frames 140");
+		Play.Run("frames 16", "hold Left Skate", "axis Mouse X 1", "frames 2", "axis Mouse X 0", "release Left Skate", "frames 140");
 		Assert.Equal("End", Application.loadedLevelName);
 	}
 
