@@ -35,7 +35,6 @@ namespace UnityEngine {
 
 		public static void RegisterScene (string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 		public static void RegisterPrefab (string name, Func<GameObject> build) { prefabBuilders[name] = build; }
-		public static int SceneCount { get { return scenes.Count; } }
 
 		// Empties the world: objects, scenes, prefabs, time and input (not the scripts' own statics).
 		public static void Reset () {
@@ -95,8 +94,6 @@ namespace UnityEngine {
 			foreach (GameObject go in objects) if (!go.destroyed) list.Add(go);
 			return list;
 		}
-
-		internal static List<Behaviour> AllBehaviours () { return new List<Behaviour>(behaviours); }
 
 		internal static Object LoadPrefab (string name) {
 			GameObject go;
@@ -296,8 +293,6 @@ namespace UnityEngine {
 			return m;
 		}
 
-		internal static bool HasMethod (Component c, string name) { return Find(c.GetType(), name) != null; }
-
 		internal static object Call (Component c, string name, object arg, bool hasArg) {
 			MethodInfo m = Find(c.GetType(), name);
 			if (m == null) return null;
@@ -319,7 +314,7 @@ namespace UnityEngine {
 		}
 
 		// Sends a message to every enabled, started behaviour on an active object.
-		public static void Broadcast (string name) {
+		static void Broadcast (string name) {
 			foreach (Behaviour b in behaviours.ToArray()) {
 				MonoBehaviour m = b as MonoBehaviour;
 				if (m == null || !m.started || m.destroyed || !m.enabled || !m.go.activeInHierarchy) continue;
@@ -380,22 +375,10 @@ namespace UnityEngine {
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		internal static void StopCoroutines (MonoBehaviour owner) {
-			foreach (Coroutine co in coroutines) if (co.owner == owner) co.done = true;
-		}
-
 		internal static void AddInvoke (MonoBehaviour owner, string method, float time, float repeat) {
 			Invocation i = new Invocation();
 			i.owner = owner; i.method = method; i.at = Time.time + time; i.repeat = repeat;
 			invokes.Add(i);
-		}
-
-		internal static void CancelInvoke (MonoBehaviour owner, string method) {
-			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking (MonoBehaviour owner, string method) {
-			return invokes.Exists(i => i.owner == (object)owner && i.method == method);
 		}
 
 		static void RunInvokes () {
