@@ -52,14 +52,14 @@ public class Spline : MonoBehaviour {
 		return 0.5f * ((2 * p1) + (p2 - p0) * u + (2 * p0 - 5 * p1 + 4 * p2 - p3) * u2 + (3 * p1 - p0 - 3 * p2 + p3) * u3);
 	}
 
-	public Vector3 GetTangentToSpline (float t) {
+	Vector3 Tangent (float t) {
 		float d = 0.001f;
 		Vector3 tangent = GetPositionOnSpline(Mathf.Min(t + d, 1)) - GetPositionOnSpline(Mathf.Max(t - d, 0));
 		return tangent.normalized;
 	}
 
 	public Quaternion GetOrientationOnSpline (float t) {
-		Vector3 tangent = GetTangentToSpline(t);
+		Vector3 tangent = Tangent(t);
 		return tangent == Vector3.zero ? transform.rotation : Quaternion.LookRotation(tangent, transform.up);
 	}
 
