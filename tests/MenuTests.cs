@@ -99,4 +99,26 @@ public class MenuTests {
 		Play.Run("tap Escape", "frames 1", "tap Escape", "frames 1");
 		Assert.NotNull(custom.Find("Resolution Bar(Clone)"));
 	}
+
+	[Fact]
+	public void MenuItems_CascadeOpenFromTheItemThatOpenedThem () {
+		// The example's menu has no Menu_Generic (time stops as the pause menu opens); on the title screen time runs.
+		Play.Start("TitleScreen");
+		GameObject caller = new GameObject("Caller");
+		Menu_Generic group = new GameObject("Group").AddComponent<Menu_Generic>();
+		group.transform.position = new Vector3(2, 0, 0);
+		Menu_Generic item = new GameObject("Item").AddComponent<Menu_Generic>();
+		item.transform.position = new Vector3(4, 0, 0);
+		item.gameObject.SetActive(false);
+		group.menuItems = new Transform[] { item.transform };
+		Play.Frames(1);
+		group.TransitionIn(caller.transform);
+		Assert.Equal(0, group.transform.position.x, 3);
+		Play.Frames(6);
+		Assert.False(item.gameObject.activeSelf);
+		Play.Frames(8);
+		Assert.Equal(2, group.transform.position.x, 3);
+		Assert.True(item.gameObject.activeSelf);
+		Assert.Same(group.transform, item.transformThatCalledThisOne);
+	}
 }
