@@ -1,7 +1,6 @@
 // The example host: plays the engine's part. It loads a scene, feeds the input typed on stdin frame
 // by frame, and prints what a player would see.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;

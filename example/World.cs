@@ -1,6 +1,5 @@
 // The host's part: sets up the engine stand-in with this game's scenes (in build order) and prefabs,
 // and gives the scene builders a few short helpers. The scripts do the rest.
-using System;
 using UnityEngine;
 
 public static class World {

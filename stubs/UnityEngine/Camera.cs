@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: cameras (no image is drawn), with the perspective maths the scripts read.
-using System.Collections.Generic;
 
 namespace UnityEngine {
 

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: plain physics. Rays and overlaps against box and sphere colliders,
 // simple rigid-body integration with push-out, and trigger messages.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
