@@ -122,6 +122,10 @@ public static class Prefabs {
 		ps.leftSide = Small(World.Visible("Left Side", hud.transform, new Vector3(-0.3f, 0, 0.15f)), 0.05f).transform;
 		ps.rightSide = Small(World.Visible("Right Side", hud.transform, new Vector3(0.3f, 0, 0.15f)), 0.05f).transform;
 		ps.perfectStrideIndicator = World.Visible("Perfect Stride Indicator", hud.transform, new Vector3(0, 0.5f, 0)).transform;
+		// Its placeholder art is a plain quad facing the camera, so that its shatter has two triangles to break.
+		Mesh quad = ps.perfectStrideIndicator.GetComponent<MeshFilter>().sharedMesh;
+		quad.vertices = new Vector3[] { new Vector3(-0.1f, -0.05f, 0), new Vector3(-0.1f, 0.05f, 0), new Vector3(0.1f, -0.05f, 0), new Vector3(0.1f, 0.05f, 0) };
+		quad.triangles = new int[] { 0, 1, 2, 2, 1, 3 };
 		TextMesh ateIt = World.Text("Ate It", hud.transform, new Vector3(0, 0.3f, 0), "ATE IT");
 		ateIt.renderer.enabled = false;
 		ps.ateIt = ateIt.transform;

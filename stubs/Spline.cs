@@ -1,5 +1,5 @@
 // Replacement for the spline asset: a smooth curve (Catmull-Rom) through its nodes, its length, the
-// closest point to a position, a custom value along it, and the wrap modes of its parameter.
+// closest point to a position, a custom value along it, the wrap modes of its parameter, and a ribbon mesh along it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -89,8 +89,36 @@ public class Spline : MonoBehaviour {
 	}
 }
 
+// Builds, when it wakes, a flat ribbon one unit wide of segmentCount segments along the Spline on its own object,
+// into that object's MeshFilter mesh, in the object's local space.
 public class SplineMesh : MonoBehaviour {
 	public int segmentCount = 50;
+
+	void Awake () {
+		Spline spline = GetComponent<Spline>();
+		Vector3[] vertices = new Vector3[(segmentCount + 1) * 2];
+		Vector2[] uv = new Vector2[vertices.Length];
+		int[] triangles = new int[segmentCount * 6];
+		for (int i = 0; i <= segmentCount; i++) {
+			float t = (float)i / segmentCount;
+			Vector3 centre = spline.GetPositionOnSpline(t);
+			Vector3 side = spline.GetOrientationOnSpline(t) * Vector3.right * 0.5f;
+			vertices[i * 2] = transform.InverseTransformPoint(centre - side);
+			vertices[i * 2 + 1] = transform.InverseTransformPoint(centre + side);
+			uv[i * 2] = new Vector2(0, t);
+			uv[i * 2 + 1] = new Vector2(1, t);
+		}
+		// Two triangles a segment, facing up: left, next left, right; right, next left, next right.
+		for (int i = 0; i < segmentCount; i++) {
+			int v = i * 2;
+			int[] quad = { v, v + 2, v + 1, v + 1, v + 2, v + 3 };
+			quad.CopyTo(triangles, i * 6);
+		}
+		Mesh mesh = GetComponent<MeshFilter>().mesh;
+		mesh.vertices = vertices;
+		mesh.triangles = triangles;
+		mesh.uv = uv;
+	}
 }
 
 namespace SplineUtilities {

@@ -80,6 +80,11 @@ public class LevelTests {
 		foreach (ShatterBehavior s in (ShatterBehavior[])Object.FindObjectsOfType(typeof(ShatterBehavior)))
 			if (s.transform.position == stride.transform.position) shattered = true;
 		Assert.True(shattered);
+		// Its ribbon breaks into pieces where it is in view: ahead of the player, near its end.
+		Play.Frames(5);
+		PulseBehavior[] pieces = (PulseBehavior[])Object.FindObjectsOfType(typeof(PulseBehavior));
+		Assert.NotEmpty(pieces);
+		foreach (PulseBehavior piece in pieces) Assert.True(Vector3.Distance(piece.transform.position, end) < 4);
 	}
 
 	[Fact]
@@ -96,6 +101,10 @@ public class LevelTests {
 		Assert.True(stride.gameObject.activeSelf);
 		Assert.Contains("shatter", Play.Heard);
 		Assert.DoesNotContain("stride complete", Play.Heard);
+		// The HUD's indicator breaks into pieces that go with the camera.
+		PulseBehavior[] pieces = (PulseBehavior[])Object.FindObjectsOfType(typeof(PulseBehavior));
+		Assert.NotEmpty(pieces);
+		Assert.Same(RM.C.transform, pieces[0].transform.parent);
 	}
 
 	[Fact]
