@@ -87,10 +87,10 @@ public static class Scenes {
 
 		World.Box("Floor", null, new Vector3(0, -0.5f, 0), new Vector3(300, 1, 300), false);
 
-		// The player starts here, facing +z, at rest.
+		// The player starts here, facing +z, and is boosted ahead once the tutorial's pause ends.
 		GameObject spawner = World.Visible("Spawner", null, new Vector3(0, 1, 0));
 		World.Add<Camera>(spawner);
-		World.Add<SpawnerScript>(spawner);
+		World.Add<SpawnerScript>(spawner).boostStart = 12;
 
 		// Draws the tutorial's texts over the view. Not named "TutorialCamera": the player's rig has that one,
 		// which Teleport turns off.

@@ -232,8 +232,7 @@ public class LevelTests {
 	public void Spawner_PlacesThePlayerAndGivesTheStartBoostOnce () {
 		Play.Start("Tutorial");
 		SpawnerScript spawner = GameObject.Find("Spawner").GetComponent<SpawnerScript>();
-		// The example's tutorial starts at rest: its spawner is given a start boost and a heading here.
-		spawner.boostStart = 12;
+		// The tutorial's spawner has a start boost; it is given a heading here.
 		spawner.transform.rotation = Quaternion.Euler(0, 90, 0);
 		Play.Frames(3);
 		Assert.Equal(0, Vector3.Distance(new Vector3(0, 1, 0), RM.PT.position), 2);
@@ -242,7 +241,7 @@ public class LevelTests {
 		Assert.True(spawner.camera == null);
 		// The impulse lands with the first physics step, once the tutorial's pause ends, and only once.
 		Play.Run("hold Left Skate", "frames 70", "release Left Skate", "frames 30");
-		Assert.Equal(12, RM.P.GetSpeed(), 1);
+		Assert.Equal(spawner.boostStart, RM.P.GetSpeed(), 1);
 		Assert.True(RM.PT.position.x > 5);
 	}
 }
