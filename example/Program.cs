@@ -43,7 +43,10 @@ public static class Program {
 		switch (words[0]) {
 			case "hold": Input.SetHeld(rest, true); break;
 			case "release": Input.SetHeld(rest, false); break;
-			case "tap": Input.SetHeld(rest, true); Frames(1); Input.SetHeld(rest, false); break;
+			case "tap":
+				// Right after a frame that saw it held, one more frame sees it let go, so two taps are two presses.
+				if (Input.HeldLastFrame(rest)) Frames(1);
+				Input.SetHeld(rest, true); Frames(1); Input.SetHeld(rest, false); break;
 			case "axis": {
 				int cut = rest.LastIndexOf(' ');
 				Input.SetAxis(rest.Substring(0, cut), float.Parse(rest.Substring(cut + 1), CultureInfo.InvariantCulture));
@@ -104,5 +107,7 @@ public static class Program {
 			bool inClosedMenu = RM.M != null && !RM.M.activated && t.transform.root == RM.M.transform.root;
 			if (t.renderer.enabled && t.text.Length > 0 && !inClosedMenu) output.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " / "));
 		}
+		foreach (GUIText t in (GUIText[])UnityEngine.Object.FindObjectsOfType(typeof(GUIText)))
+			if (t.enabled && t.text.Length > 0) output.WriteLine("  " + t.name + ": " + t.text);
 	}
 }

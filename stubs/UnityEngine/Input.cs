@@ -30,6 +30,8 @@ namespace UnityEngine {
 			if (down) held.Add(Canonical(name)); else held.Remove(Canonical(name));
 		}
 		public static void SetAxis (string name, float value) { axes[name] = value; }
+		// Whether the last frame saw it held.
+		public static bool HeldLastFrame (string name) { return now.Contains(Canonical(name)); }
 		// Text typed since the last frame, given to inputString on the next one.
 		public static void Type (string text) { typed += text; }
 
