@@ -28,6 +28,8 @@ public class LocationSave : MonoBehaviour
 		if(PlayerPrefs.HasKey("SpawnPosition"))
 		{
 			m_zone = GetZoneByName(PlayerPrefs.GetString("SpawnPosition"));
+			if(m_zone == null)
+				m_zone = initalStartZone;
 			Spawn();
 		}
 		else

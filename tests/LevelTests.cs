@@ -226,6 +226,12 @@ public class LevelTests {
 		Assert.Equal(0, Vector3.Distance(zone.position, RM.PT.position), 1);
 		Assert.Equal(112.6f, RM.PT.eulerAngles.y, 1);
 		Assert.False(zone.renderer.enabled);
+
+		// A saved name that no zone here has (another level's, or a renamed zone) spawns at the start zone.
+		PlayerPrefs.SetString("SpawnPosition", "Old Zone");
+		Engine.LoadScene("LoadMusic");
+		Play.Frames(2);
+		Assert.Equal(0, Vector3.Distance(GameObject.Find("Spawn Start").transform.position, RM.PT.position), 1);
 	}
 
 	[Fact]
