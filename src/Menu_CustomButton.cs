@@ -23,7 +23,7 @@ public class Menu_CustomButton : Menu_ButtonScript {
 	
 	public float startWidth, startHeight;
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		menu = GameObject.Find("menu").GetComponent<MenuScript>();
 	}
 	

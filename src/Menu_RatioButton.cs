@@ -25,7 +25,7 @@ public class Menu_RatioButton : Menu_ButtonScript {
 
 	List<Transform> bars = new List<Transform>();
 
-	void Start () 
+	void Awake () 
 	{
 		ratio = width/height;
 		menu = GameObject.Find("menu").GetComponent<MenuScript>();

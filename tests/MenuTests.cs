@@ -98,6 +98,17 @@ public class MenuTests {
 		Assert.Null(custom.Find("Resolution Bar(Clone)"));
 		Play.Run("tap Escape", "frames 1", "tap Escape", "frames 1");
 		Assert.NotNull(custom.Find("Resolution Bar(Clone)"));
+
+		// So does a custom button that its parent activates and opens in one frame, before its Start could run.
+		custom.GetComponent<Menu_CustomButton>().Closed();
+		Play.Frames(1);
+		custom.gameObject.SetActive(false);
+		GameObject late = (GameObject)Object.Instantiate(custom.gameObject);
+		custom.gameObject.SetActive(true);
+		Menu_DropMenu drop = new GameObject("Drop").AddComponent<Menu_DropMenu>();
+		drop.menuItems = new Transform[] { late.transform };
+		drop.Clicked();
+		Assert.NotNull(late.transform.Find("Resolution Bar(Clone)"));
 	}
 
 	[Fact]
