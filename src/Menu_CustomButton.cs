@@ -3,8 +3,8 @@
  * not among those the display reports. A click closes the buttons in closeList, clones the
  * resolution bar template under this button and fills it with the saved size. It also shows a
  * caution and has the menu gather its buttons again. While a bar exists, Update watches for the
- * screen size to differ from the size at click time and writes the new size out. Closed destroys
- * the clones.
+ * screen size to differ from the size at click time or last written, and writes the new size out
+ * once, to the bar too. Closed destroys the clones.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -37,14 +37,16 @@ public class Menu_CustomButton : Menu_ButtonScript {
 			if(startWidth != Screen.width || startHeight != Screen.height){
 				
 				
-				bar.GetComponent<Menu_ResolutionButton>().SetUp(Screen.width, Screen.height, true);
 				ScreenManager.tempScreenWidth = Screen.width;
 				ScreenManager.tempScreenHeight = Screen.height;
 				
 				ScreenManager.screenWidth = Screen.width;
 				ScreenManager.screenHeight = Screen.height;
+				bar.GetComponent<Menu_ResolutionButton>().SetUp(Screen.width, Screen.height, true);
 				PlayerPrefs.SetInt("Screen Width", Screen.width);
 				PlayerPrefs.SetInt("Screen Height", Screen.height);
+				startWidth = Screen.width;
+				startHeight = Screen.height;
 				
 			}
 		}

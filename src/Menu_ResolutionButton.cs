@@ -56,6 +56,7 @@ public class Menu_ResolutionButton : Menu_ButtonScript {
 				forZeros += "0";
 			}
 			transform.Find("button_widthSet").GetComponent<Menu_SizeBox>().fovText = forZeros + ScreenManager.screenWidth.ToString();
+			transform.Find("button_widthSet").GetComponent<Menu_SizeBox>().text.text = forZeros + ScreenManager.screenWidth.ToString();
 			transform.Find("button_heightSet").collider.enabled = true;
 			transform.Find("button_heightSet").GetComponent<Menu_SizeBox>().fov = ScreenManager.screenHeight;
 			string forZeros2 = string.Empty;
@@ -64,6 +65,7 @@ public class Menu_ResolutionButton : Menu_ButtonScript {
 				forZeros2 += "0";
 			}
 			transform.Find("button_heightSet").GetComponent<Menu_SizeBox>().fovText = forZeros2 + ScreenManager.screenHeight.ToString();
+			transform.Find("button_heightSet").GetComponent<Menu_SizeBox>().text.text = forZeros2 + ScreenManager.screenHeight.ToString();
 		}
 		ChangeMaterial();
 	}
