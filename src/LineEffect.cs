@@ -172,7 +172,7 @@ public class Trail : MonoBehaviour {
 					
 					tris[(index - 1) * 6 + 3] = index * 2 + 1;
 					tris[(index - 1) * 6 + 4] = index * 2;
-					tris[(index - 1) * 6 + 5] = index * 2 - 2;
+					tris[(index - 1) * 6 + 5] = index * 2 - 1;
 				}
 				
 				index++;
@@ -188,6 +188,7 @@ public class Trail : MonoBehaviour {
 			Shatter.CreateShatter(go.transform, material, shatterParams);
 			
 			Destroy ( go );
+			Destroy ( m );
 		}
 	}
 	

@@ -1066,7 +1066,7 @@ public class PlayerScript : MonoBehaviour {
 
 		bool rightDirection = turnno * 90 > 0;
 
-		perfectTurnObject.localRotation = Quaternion.Slerp(perfectTurnObject.localRotation, Quaternion.Euler(perfectTurnObject.localRotation.x, turnno * 90, perfectTurnObject.localRotation.z), Time.deltaTime * 20);
+		perfectTurnObject.localRotation = Quaternion.Slerp(perfectTurnObject.localRotation, Quaternion.Euler(perfectTurnObject.localEulerAngles.x, turnno * 90, perfectTurnObject.localEulerAngles.z), Time.deltaTime * 20);
 
 		arrowEmitTime -= Time.deltaTime;
 		if (arrowEmitTime < 0)

@@ -38,6 +38,9 @@ public class PulseBehavior : MonoBehaviour {
 			renderer.material.color =Color.Lerp(Color.white,orginalColor,(1.9f -_transform.localScale.x)*4f);
 			_transform.localScale /= 1.055f;
 			if(_transform.localScale.x < orginalSize.x ){
+				_transform.localScale = orginalSize;
+				renderer.material.shader = orginalShader;
+				renderer.material.mainTexture = orginalTexture;
 				yield break;
 			}
 			yield return null;

@@ -142,7 +142,9 @@ public class ShatterBehavior : MonoBehaviour
 
 			// Lifetimes of 0.7 to 1.3 times destructionTime keep the pieces from all vanishing in
 			// the same frame.
-			Object.Destroy(go, Random.RandomRange(0.7f, 1.3f) * _p.destructionTime);
+			float lifeTime = Random.RandomRange(0.7f, 1.3f) * _p.destructionTime;
+			Object.Destroy(go, lifeTime);
+			Object.Destroy(m, lifeTime);
 
             // Next!
 			_i += 3 + Random.Range(0, _p.skipEveryOtherXFace) * 3;
