@@ -55,7 +55,7 @@ public class KeyToNextScene : MonoBehaviour {
 	
 	void LoadNextLevel()
 	{
-		MonoBehaviour.print("loading next level");
+		print("loading next level");
 		if(levelToLoad == string.Empty)
 		{
 			Application.LoadLevel(Application.loadedLevel+1);

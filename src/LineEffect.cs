@@ -214,7 +214,7 @@ public class Trail : MonoBehaviour {
 		// if we have moved emit a new point
 		if ( emit ) timeEmitting += Time.deltaTime;
 		bool updateMesh = false;
-		float dampen = (lastPosition - this.transform.position).magnitude;
+		float dampen = (lastPosition - transform.position).magnitude;
 		if (emit) {
 			if (dampen > minVertexDistance) {
 				bool make = false;
@@ -230,28 +230,28 @@ public class Trail : MonoBehaviour {
 				if (make) {
 					if ( points.Count < 3 || Vector3.Distance ( points[points.Count-1].position, transform.position ) > 0.001f ) {
 						Point p = new Point();
-						p.position = this.transform.position;
+						p.position = transform.position;
 						p.timeCreated = timeEmitting;
-						p.rotation = this.transform.rotation;
-						p.velocity = this.transform.parent.rigidbody.velocity;
+						p.rotation = transform.rotation;
+						p.velocity = transform.parent.rigidbody.velocity;
 						p.lastGroundAngle = RM.P.lastGroundAngle;
 						points.Add(p);
 					}	
-					lastPosition = this.transform.position;
+					lastPosition = transform.position;
 				}
 				else {
-					points[points.Count - 1].position = this.transform.position;
+					points[points.Count - 1].position = transform.position;
 					points[points.Count - 1].timeCreated = timeEmitting;
-					points[points.Count - 1].rotation = this.transform.rotation;
-					points[points.Count - 1].velocity = this.transform.parent.rigidbody.velocity;
+					points[points.Count - 1].rotation = transform.rotation;
+					points[points.Count - 1].velocity = transform.parent.rigidbody.velocity;
 					points[points.Count - 1].lastGroundAngle = RM.P.lastGroundAngle;
 				}
 			}
 			else if ( points.Count > 0 ) {
-				points[points.Count-1].position = this.transform.position;
+				points[points.Count-1].position = transform.position;
 				points[points.Count-1].timeCreated = timeEmitting;
-				points[points.Count-1].rotation = this.transform.rotation;
-				points[points.Count-1].velocity = this.transform.parent.rigidbody.velocity;
+				points[points.Count-1].rotation = transform.rotation;
+				points[points.Count-1].velocity = transform.parent.rigidbody.velocity;
 				points[points.Count - 1].lastGroundAngle = RM.P.lastGroundAngle;
 			}
 		}

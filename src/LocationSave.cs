@@ -67,7 +67,7 @@ public class LocationSave : MonoBehaviour
 				trans = zone;
 			}
 		}
-		MonoBehaviour.print(trans.name);
+		print(trans.name);
 		return trans;
 	}
 	

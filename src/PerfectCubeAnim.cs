@@ -5,7 +5,7 @@ public class PerfectCubeAnim : MonoBehaviour {
 	void Start()
 	{
 		
-		iTween.MoveAdd(this.gameObject, iTween.Hash("time",1,"y",1,"looptype",iTween.LoopType.pingPong, "easetype", iTween.EaseType.easeInOutSine));
+		iTween.MoveAdd(gameObject, iTween.Hash("time",1,"y",1,"looptype",iTween.LoopType.pingPong, "easetype", iTween.EaseType.easeInOutSine));
 	}
 	
 	void FixedUpdate()

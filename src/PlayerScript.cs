@@ -446,7 +446,7 @@ public class PlayerScript : MonoBehaviour {
 		{
 			print(lastGroundNormal[0].y);
 			Vector3 lgn = new Vector3(lastGroundNormal[0].x, 0, lastGroundNormal[0].z);
-			Vector3 lookAt = Vector3.Cross(base.transform.right, lgn);
+			Vector3 lookAt = Vector3.Cross(transform.right, lgn);
 			_transform.localRotation = Quaternion.LookRotation(lookAt, lgn);
 			lastGroundAngle = 90;
 			Vector3 localVel = _transform.InverseTransformDirection(rigidbody.velocity);
@@ -783,7 +783,7 @@ public class PlayerScript : MonoBehaviour {
 		{
 			if (Vector3.Angle (groundedRay.normal, _transform.up) < 45 && (groundedRay.transform.tag == "Ramp" || Vector3.Angle (groundedRay.normal, Vector3.up) > 80)) {
 				Vector3 localVel = _transform.InverseTransformDirection (rigidbody.velocity);
-				Vector3 lookAt = Vector3.Cross (base.transform.right, groundedRay.normal);
+				Vector3 lookAt = Vector3.Cross (transform.right, groundedRay.normal);
 				_transform.localRotation = Quaternion.LookRotation (lookAt, groundedRay.normal);
 
 
@@ -815,14 +815,14 @@ public class PlayerScript : MonoBehaviour {
 			}
 			else if(groundedRay.transform.tag != "Ramp")
 			{
-				Vector3 lookAt = Vector3.Cross(base.transform.right, Vector3.up);
+				Vector3 lookAt = Vector3.Cross(transform.right, Vector3.up);
 				_transform.localRotation = Quaternion.LookRotation(lookAt, Vector3.up);
 			}
 		} else
 		{
 			if (lastGroundAngle < 80)
 			{
-				Vector3 lookAt = Vector3.Cross(base.transform.right, Vector3.up);
+				Vector3 lookAt = Vector3.Cross(transform.right, Vector3.up);
 				_transform.localRotation = Quaternion.LookRotation(lookAt, Vector3.up);
 				Debug.DrawRay(groundedRay.point, groundedRay.normal, Color.yellow, 100);
 			}
