@@ -114,7 +114,7 @@ public class GlitchManager : MonoBehaviour {
 				c.enabled = false;
 			}
 			noise[Random.Range(0, noise.GetLength(0))].enabled = true;
-			colors[Random.Range(0, colors.GetLength(0))].enabled = Random.Range(0f, 1f) < .5f ? true : false;
+			colors[Random.Range(0, colors.GetLength(0))].enabled = Random.Range(0f, 1f) < .5f;
 			text[Random.Range(0, text.GetLength(0))].gameObject.SetActive(true);
 	}
 	

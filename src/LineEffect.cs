@@ -179,7 +179,7 @@ public class Trail : MonoBehaviour {
 			}
 			
 			GameObject go = new GameObject();
-			Mesh m = (go.AddComponent(typeof(MeshFilter)) as MeshFilter).mesh;
+			Mesh m = go.AddComponent<MeshFilter>().mesh;
 			m.vertices = verts;
 			m.triangles = tris;
 			

@@ -19,7 +19,7 @@ public class PerfectCube : MonoBehaviour {
 		
 		if(PlayerPrefs.HasKey("Tri" + transform.name)) 
 		{
-			m_hasBeenCollected = PlayerPrefs.GetInt("Tri" + transform.name) > 0 ? true : false;
+			m_hasBeenCollected = PlayerPrefs.GetInt("Tri" + transform.name) > 0;
 		}
 		else
 		{

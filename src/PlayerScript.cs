@@ -583,7 +583,7 @@ public class PlayerScript : MonoBehaviour {
 			scanTurnAngle = AngleSigned(skatingBackwards ? -_transform.forward : _transform.forward, perfectForward, _transform.up);
 			perfectTurnAngle2 = (scanTurnAngle + averagePerfectTurnAngle) / (oldPerfectTurnAngle.Length + 1);
 
-			perfectTurnAngle = Mathf.Clamp(averagePerfectTurnAngle/ (float)averageTurnTimes, -35, 35);
+			perfectTurnAngle = Mathf.Clamp(averagePerfectTurnAngle/ averageTurnTimes, -35, 35);
 			if (averageTurnTimes == 0)
 			{
 				perfectTurnAngle = 0;

@@ -117,7 +117,7 @@ public static class ScreenManager {
 	}
 	
 	static void EnforceAspect(float wantedAspectRatio, int newWidth, int newHeight) {
-		float currentAspectRatio = (float)newWidth / (float)newHeight;
+		float currentAspectRatio = (float)newWidth / newHeight;
 		
 		Debug.Log(screenWidth + " x " + screenHeight + " :  " + wantedAspectRatio);
 		Debug.Log(Screen.width + " x " + Screen.height + " :  " + currentAspectRatio);
