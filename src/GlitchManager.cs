@@ -145,18 +145,14 @@ public class GlitchManager : MonoBehaviour {
 	}
 	
 	void FillTimer(){
-		float _t = 0;
-		
 		// With numShorts at 7, for example, seven gaps of 0.025 to 0.35 s follow, then one gap of
 		// 0.75 to 2 s and a new count.
 		if(numShorts > 0){
-			_t = Random.Range(.025f, .35f);
+			timer = Random.Range(.025f, .35f);
 			numShorts--;
 		}else{
 			numShorts = Random.Range(5, 15);
-			_t = Random.Range(.75f, 2f);
+			timer = Random.Range(.75f, 2f);
 		}
-		
-		timer = _t;
 	}
 }

@@ -53,14 +53,12 @@ public class Trail : MonoBehaviour {
 	public void  Explode ( int indexToExplodeAt  ){
 		Mesh mesh = o.GetComponent<MeshFilter>().mesh;
 		timeEmitting = points[indexToExplodeAt].timeCreated;
-		int indexToExpNum = 0;
+		int indexToExpNum = indexToExplodeAt;
 		int optimizmer = 0;
-		indexToExpNum = indexToExplodeAt;
 		for (; indexToExpNum < points.Count-2; indexToExpNum++) {
 			if (optimizmer < 500) {
-				int r =0;
 				optimizmer++;
-				r = indexToExpNum*2;
+				int r = indexToExpNum*2;
 				
 				if(optimizmer%5 == 0){
 					GameObject newShard= new GameObject();
@@ -117,8 +115,7 @@ public class Trail : MonoBehaviour {
 	
 	void Kill(int indexToExplodeAt){
 		Mesh mesh = o.GetComponent<MeshFilter>().mesh;
-		int r =0;
-		r = indexToExplodeAt*2;
+		int r = indexToExplodeAt*2;
 		GameObject newShard= new GameObject();
 		newShard.AddComponent<MeshRenderer>();
 		newShard.GetComponent<MeshRenderer>().material= o.renderer.material;

@@ -73,7 +73,6 @@ public class LocationSave : MonoBehaviour
 	
 	private void SaveLocation(Transform trans)
 	{
-		Vector3 pos = trans.position;
 		PlayerPrefs.SetString("SpawnPosition", trans.name);
 	}
 	

@@ -698,12 +698,6 @@ public class PlayerScript : MonoBehaviour {
 			}
 		}
 
-		Vector3 lp = _transform.InverseTransformDirection(rigidbody.velocity);
-
-		lp = new Vector3(lp.x, 0, lp.z);
-
-		lp = _transform.TransformDirection(lp);
-
 		for (int i = oldPerfectTurnAngle.Length - 1; i > 0; i--)
 		{
 			oldPerfectTurnAngle[i] = oldPerfectTurnAngle[i - 1];
@@ -973,8 +967,7 @@ public class PlayerScript : MonoBehaviour {
 			Vector3 localVelocity = _trail.points[trailIndex].velocity;
 			Vector3 dirVelocity = _transform.InverseTransformDirection(localVelocity);
 			dirVelocity.y = 0;
-			float value = Mathf.Abs(dirVelocity.magnitude);
-			frozenSpeed =  value;
+			frozenSpeed = Mathf.Abs(dirVelocity.magnitude);
 
 
 
@@ -1009,8 +1002,7 @@ public class PlayerScript : MonoBehaviour {
 			Vector3 localVelocity = _trail.points[trailIndex].velocity;
 			Vector3 dirVelocity = _transform.InverseTransformDirection(localVelocity);
 			dirVelocity.y = 0;
-			float value = Mathf.Abs(dirVelocity.magnitude);
-			frozenSpeed = value;
+			frozenSpeed = Mathf.Abs(dirVelocity.magnitude);
 		}
 	}
 

@@ -26,7 +26,6 @@ public class Tut2 : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float angle = RM.P.averagePerfectTurnAngle;
 		Vector3 temp = RM.P.GetVelocity2D();
 		float totalSpeeds = 0;
 		for(int i=speeds.Length-1; i>0;i--){

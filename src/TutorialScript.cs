@@ -157,12 +157,10 @@ public class TutorialScript : MonoBehaviour
 			}
 			break;
 		}
-		int i = 0;
 		if(RM.P.rewinding || slides[slide] != null)
 		{
 			foreach(Transform child in RM.P.rewinding ? rewindInstructions : slides[slide])
 			{
-				i++;
 				if(child != null && child.GetComponent<MeshRenderer>() != null)
 				{
 					MeshRenderer r = child.GetComponent<MeshRenderer>();
