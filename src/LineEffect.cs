@@ -211,16 +211,16 @@ public class Trail : MonoBehaviour {
 		// if we have moved emit a new point
 		if ( emit ) timeEmitting += Time.deltaTime;
 		bool updateMesh = false;
-		float dampen = (lastPosition - transform.position).magnitude;
+		float distanceMoved = (lastPosition - transform.position).magnitude;
 		if (emit) {
-			if (dampen > minVertexDistance) {
+			if (distanceMoved > minVertexDistance) {
 				bool make = false;
 	 
 				if ( points.Count < 3 ) make = true;
 				else {
 					Vector3 l1 = points[points.Count - 2].position - points[points.Count - 3].position;
 					Vector3 l2 = points[points.Count - 1].position - points[points.Count - 2].position;
-					if (Vector3.Angle(l1, l2) > maxAngle || dampen > maxVertexDistance)
+					if (Vector3.Angle(l1, l2) > maxAngle || distanceMoved > maxVertexDistance)
 						make = true;
 				}
 	 
@@ -265,10 +265,10 @@ public class Trail : MonoBehaviour {
 			Vector3 pos2 = RM.C.WorldToScreenPoint(points[points.Count-1].position );
 			lastCameraPosition2.z = 0;
 			
-			float cameraDampen = (lastCameraPosition1 - pos1).magnitude;
-			cameraDampen += (lastCameraPosition2 - pos2).magnitude;
+			float pixelsMoved = (lastCameraPosition1 - pos1).magnitude;
+			pixelsMoved += (lastCameraPosition2 - pos2).magnitude;
 			// if camera has moved X amount of pixels
-			if ( cameraDampen > movePixelsForRebuild || Time.time - lastRebuildTime > maxRebuildTime ) {
+			if ( pixelsMoved > movePixelsForRebuild || Time.time - lastRebuildTime > maxRebuildTime ) {
 				updateMesh = true;
 				lastCameraPosition1 = pos1;
 				lastCameraPosition2 = pos2;

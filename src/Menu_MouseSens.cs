@@ -36,9 +36,9 @@ public class Menu_MouseSens : Menu_ButtonScript {
 	public void SetMaterial(){
 		// With min 4 and max 8, a sens of 6 gives (6 - 4) / 8 * 2 = 0.5, so of ten segments the
 		// first five (i / 10 below 0.5) are lit.
-		float _s = (sens - min) / max * 2;
+		float fraction = (sens - min) / max * 2;
 		for(int i = 0; i < others.Length; i ++){
-			if((float)i / others.Length < _s){
+			if((float)i / others.Length < fraction){
 				others[i].renderer.material = on;
 			}else{
 				others[i].renderer.material = off;

@@ -48,24 +48,24 @@ public class Menu_ResolutionButton : Menu_ButtonScript {
 		{
 			transform.Find("button_widthSet").collider.enabled = true;
 			transform.Find("button_widthSet").GetComponent<Menu_SizeBox>().fov = ScreenManager.screenWidth;
-			string forZeros = string.Empty;
+			string widthZeros = string.Empty;
 			// Pads to four characters. For example, 768 gives one zero, "0768", and numbers of
 			// four or more digits get none.
 			for(int j = 0; j < 4 - ScreenManager.screenWidth.ToString().Length;j++)
 			{
-				forZeros += "0";
+				widthZeros += "0";
 			}
-			transform.Find("button_widthSet").GetComponent<Menu_SizeBox>().fovText = forZeros + ScreenManager.screenWidth.ToString();
-			transform.Find("button_widthSet").GetComponent<Menu_SizeBox>().text.text = forZeros + ScreenManager.screenWidth.ToString();
+			transform.Find("button_widthSet").GetComponent<Menu_SizeBox>().fovText = widthZeros + ScreenManager.screenWidth.ToString();
+			transform.Find("button_widthSet").GetComponent<Menu_SizeBox>().text.text = widthZeros + ScreenManager.screenWidth.ToString();
 			transform.Find("button_heightSet").collider.enabled = true;
 			transform.Find("button_heightSet").GetComponent<Menu_SizeBox>().fov = ScreenManager.screenHeight;
-			string forZeros2 = string.Empty;
+			string heightZeros = string.Empty;
 			for(int j = 0; j < 4 - ScreenManager.screenHeight.ToString().Length;j++)
 			{
-				forZeros2 += "0";
+				heightZeros += "0";
 			}
-			transform.Find("button_heightSet").GetComponent<Menu_SizeBox>().fovText = forZeros2 + ScreenManager.screenHeight.ToString();
-			transform.Find("button_heightSet").GetComponent<Menu_SizeBox>().text.text = forZeros2 + ScreenManager.screenHeight.ToString();
+			transform.Find("button_heightSet").GetComponent<Menu_SizeBox>().fovText = heightZeros + ScreenManager.screenHeight.ToString();
+			transform.Find("button_heightSet").GetComponent<Menu_SizeBox>().text.text = heightZeros + ScreenManager.screenHeight.ToString();
 		}
 		ChangeMaterial();
 	}

@@ -504,8 +504,8 @@ public class PlayerScript : MonoBehaviour {
 
 		rigidbody.AddForce(Vector3.down * gravity);
 
-		float perfectTurnAngle2 = 0;
-		float averagePerfectTurnAngle2 = 0;
+		float smoothedPerfectTurnAngle = 0;
+		float perfectTurnAngleSum = 0;
 		float scanTurnAngle = 0;
 		float newTransparency = perfectTransparency;
 
@@ -558,7 +558,7 @@ public class PlayerScript : MonoBehaviour {
 					turnLeft += oldPerfectTurnAngle[i];
 					turnLeftTimes++;
 				}
-				averagePerfectTurnAngle2 += oldPerfectTurnAngle[i];
+				perfectTurnAngleSum += oldPerfectTurnAngle[i];
 
 			}
 			uint averageTurnTimes = 0;
@@ -576,12 +576,12 @@ public class PlayerScript : MonoBehaviour {
 			averageTurnTimes = turnLeftTimes + turnRightTimes; 
 			if (directionHeld == 0)
 			{
-				averagePerfectTurnAngle = averagePerfectTurnAngle2;
+				averagePerfectTurnAngle = perfectTurnAngleSum;
 			}
 
 			bool skatingBackwards = Vector3.Dot(localVelCurrent2D, _transform.forward) < 0 && canSkateBackwards;
 			scanTurnAngle = AngleSigned(skatingBackwards ? -_transform.forward : _transform.forward, perfectForward, _transform.up);
-			perfectTurnAngle2 = (scanTurnAngle + averagePerfectTurnAngle) / (oldPerfectTurnAngle.Length + 1);
+			smoothedPerfectTurnAngle = (scanTurnAngle + averagePerfectTurnAngle) / (oldPerfectTurnAngle.Length + 1);
 
 			perfectTurnAngle = Mathf.Clamp(averagePerfectTurnAngle/ averageTurnTimes, -35, 35);
 			if (averageTurnTimes == 0)
@@ -703,7 +703,7 @@ public class PlayerScript : MonoBehaviour {
 			oldPerfectTurnAngle[i] = oldPerfectTurnAngle[i - 1];
 		}
 
-		oldPerfectTurnAngle[0] = perfectTurnAngle2;
+		oldPerfectTurnAngle[0] = smoothedPerfectTurnAngle;
 
 		if (jumpQueued)
 		{
@@ -940,14 +940,14 @@ public class PlayerScript : MonoBehaviour {
 	void MoveBack () {
 		if (_trail.points.Count > 1 && trailIndex > 0)
 		{
-			Vector3 newMixture =  _trail.points[trailIndex - 1].position - trailOffset - _transform.position;
-			newMixture = newMixture.normalized;
+			Vector3 direction =  _trail.points[trailIndex - 1].position - trailOffset - _transform.position;
+			direction = direction.normalized;
 			Vector3 previous = _transform.position;		
-			_transform.position += (newMixture * rewindSpeed * ((_trail.points[trailIndex].velocity.magnitude + _trail.points[trailIndex - 1].velocity.magnitude)/35)) * Time.deltaTime;
+			_transform.position += (direction * rewindSpeed * ((_trail.points[trailIndex].velocity.magnitude + _trail.points[trailIndex - 1].velocity.magnitude)/35)) * Time.deltaTime;
 		
 		
-			float hackD = Vector3.Dot(previous - (_trail.points[trailIndex-1].position - trailOffset), _transform.position - (_trail.points[trailIndex-1].position - trailOffset));
-			if (hackD <= 0)
+			float sameSide = Vector3.Dot(previous - (_trail.points[trailIndex-1].position - trailOffset), _transform.position - (_trail.points[trailIndex-1].position - trailOffset));
+			if (sameSide <= 0)
 			{
 				_transform.position = _trail.points[trailIndex-1].position - trailOffset;
 				trailIndex--;
@@ -964,10 +964,10 @@ public class PlayerScript : MonoBehaviour {
 			_transform.rotation = p.rotation;
 			lastGroundAngle = p.lastGroundAngle;
 
-			Vector3 localVelocity = _trail.points[trailIndex].velocity;
-			Vector3 dirVelocity = _transform.InverseTransformDirection(localVelocity);
-			dirVelocity.y = 0;
-			frozenSpeed = Mathf.Abs(dirVelocity.magnitude);
+			Vector3 velocity = _trail.points[trailIndex].velocity;
+			Vector3 localVelocity = _transform.InverseTransformDirection(velocity);
+			localVelocity.y = 0;
+			frozenSpeed = Mathf.Abs(localVelocity.magnitude);
 
 
 
@@ -977,12 +977,12 @@ public class PlayerScript : MonoBehaviour {
 		print ("trail length" + _trail.points.Count + " : tailIndex = " + trailIndex);
 		if (_trail.points.Count > 1 && trailIndex < _trail.points.Count - 1)
 		{
-			Vector3 newMixture =  _trail.points[trailIndex + 1].position - trailOffset - _transform.position;
-			newMixture =	newMixture.normalized;
+			Vector3 direction =  _trail.points[trailIndex + 1].position - trailOffset - _transform.position;
+			direction =	direction.normalized;
 			Vector3 previous = _transform.position;		
-			_transform.position += (newMixture * rewindSpeed * ((_trail.points[trailIndex].velocity.magnitude + _trail.points[trailIndex + 1].velocity.magnitude)/35)) * Time.deltaTime;			
-			float hackD = Vector3.Dot(previous - (_trail.points[trailIndex+1].position - trailOffset), _transform.position - (_trail.points[trailIndex+1].position - trailOffset));
-			if (hackD <= 0)
+			_transform.position += (direction * rewindSpeed * ((_trail.points[trailIndex].velocity.magnitude + _trail.points[trailIndex + 1].velocity.magnitude)/35)) * Time.deltaTime;			
+			float sameSide = Vector3.Dot(previous - (_trail.points[trailIndex+1].position - trailOffset), _transform.position - (_trail.points[trailIndex+1].position - trailOffset));
+			if (sameSide <= 0)
 			{
 				_transform.position = _trail.points[trailIndex+1].position - trailOffset;
 				trailIndex++;
@@ -999,10 +999,10 @@ public class PlayerScript : MonoBehaviour {
 			_transform.rotation = p.rotation;
 			lastGroundAngle = p.lastGroundAngle;
 
-			Vector3 localVelocity = _trail.points[trailIndex].velocity;
-			Vector3 dirVelocity = _transform.InverseTransformDirection(localVelocity);
-			dirVelocity.y = 0;
-			frozenSpeed = Mathf.Abs(dirVelocity.magnitude);
+			Vector3 velocity = _trail.points[trailIndex].velocity;
+			Vector3 localVelocity = _transform.InverseTransformDirection(velocity);
+			localVelocity.y = 0;
+			frozenSpeed = Mathf.Abs(localVelocity.magnitude);
 		}
 	}
 
@@ -1053,12 +1053,12 @@ public class PlayerScript : MonoBehaviour {
 
 	void Arrows()
 	{
-		float turnno = Vector3.Dot(Vector3.Normalize(perfectTurnObject.position - perfectCrosshair.position),perfectCrosshair.right) > 0 ? 1 : -1;
+		float turnSide = Vector3.Dot(Vector3.Normalize(perfectTurnObject.position - perfectCrosshair.position),perfectCrosshair.right) > 0 ? 1 : -1;
 
 
-		bool rightDirection = turnno * 90 > 0;
+		bool rightDirection = turnSide * 90 > 0;
 
-		perfectTurnObject.localRotation = Quaternion.Slerp(perfectTurnObject.localRotation, Quaternion.Euler(perfectTurnObject.localEulerAngles.x, turnno * 90, perfectTurnObject.localEulerAngles.z), Time.deltaTime * 20);
+		perfectTurnObject.localRotation = Quaternion.Slerp(perfectTurnObject.localRotation, Quaternion.Euler(perfectTurnObject.localEulerAngles.x, turnSide * 90, perfectTurnObject.localEulerAngles.z), Time.deltaTime * 20);
 
 		arrowEmitTime -= Time.deltaTime;
 		if (arrowEmitTime < 0)

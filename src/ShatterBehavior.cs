@@ -50,12 +50,12 @@ public class ShatterBehavior : MonoBehaviour
     void Update()
     {
         // Yield for a number of triangles per frame.
-        int i2 = _i + (3 * _p.maxFacesShatteredPerFrame);
+        int batchEnd = _i + (3 * _p.maxFacesShatteredPerFrame);
         Plane[] planes = GeometryUtility.CalculateFrustumPlanes(Camera.main);
 
-		// i2 caps the batch: with maxFacesShatteredPerFrame 10, i2 is _i + 30, so at most 10
-		// triangles are visited this frame.
-		while (_i < i2 && _i < _tris.Length)
+		// batchEnd caps the batch: with maxFacesShatteredPerFrame 10, batchEnd is _i + 30, so at
+		// most 10 triangles are visited this frame.
+		while (_i < batchEnd && _i < _tris.Length)
 		{
             // The coordinates of the three corners of the current triangle to be broken off.
             Vector3[] c = new Vector3[3] { _t.TransformPoint(_verts[_tris[_i]]), _t.TransformPoint(_verts[_tris[_i + 1]]), _t.TransformPoint(_verts[_tris[_i + 2]]) };

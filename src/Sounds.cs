@@ -341,9 +341,9 @@ public class Sounds : MonoBehaviour {
         if (RM.M.activated)
         {
             var audios = GetComponents<AudioSource>();
-            foreach (var a2 in audios)
+            foreach (var source in audios)
             {
-                a2.Stop();
+                source.Stop();
             }
         }
     }

@@ -18,7 +18,7 @@ public class TurboQuit : MonoBehaviour {
 		}
 		Screen.SetResolution(Random.Range(200, 1700), Random.Range(200, 1700),false);
 		Material mat = renderer.material;
-		Vector3 temp = Random.onUnitSphere;
-		mat.SetColor("_Color", new Color(temp.x, temp.y, temp.z));
+		Vector3 rand = Random.onUnitSphere;
+		mat.SetColor("_Color", new Color(rand.x, rand.y, rand.z));
 	}
 }

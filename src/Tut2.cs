@@ -26,13 +26,13 @@ public class Tut2 : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3 temp = RM.P.GetVelocity2D();
+		Vector3 velocity = RM.P.GetVelocity2D();
 		float totalSpeeds = 0;
 		for(int i=speeds.Length-1; i>0;i--){
 			speeds[i] = speeds[i-1];
 			totalSpeeds+=speeds[i];
 		}
-		speeds[0] = Mathf.Max(25,temp.magnitude);
+		speeds[0] = Mathf.Max(25,velocity.magnitude);
 		totalSpeeds+=speeds[0];
 		float speedModifier = totalSpeeds/speeds.Length;
 		splineOne.localScale = new Vector3(speedModifier, magicNumber, speedModifier);

@@ -16,13 +16,13 @@ public class TutorialSpline : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		Vector3 temp = RM.P.GetVelocity2D();
+		Vector3 velocity = RM.P.GetVelocity2D();
 		float totalSpeeds = 0;
 		for(int i=speeds.Length-1; i>0;i--){
 			speeds[i] = speeds[i-1];
 			totalSpeeds+=speeds[i];
 		}
-		speeds[0] = Mathf.Max(4,temp.magnitude);
+		speeds[0] = Mathf.Max(4,velocity.magnitude);
 		totalSpeeds+=speeds[0];
 		Spline spline = splineOne.GetComponent<Spline>();
 		for(int i=0; i<spline.splineNodesArray.Count; i++){
