@@ -78,7 +78,7 @@ public class Menu_RatioButton : Menu_ButtonScript {
 		Resolution[] resos = new Resolution[18];
 		int[] widths = new int[]{1920,1680,1600,1600,1440,1366,1360,1280,1280,1280,1280,1280,1152,1024,800,720,720,640};
 		int[] heights = new int[]{1080,1050,1024,900,900,768,768,1024,960,800,768,720,864,768,600,576,480,480};
-		for(int i = 0; i < 18; i++)
+		for(int i = 0; i < resos.Length; i++)
 		{
 			resos[i] = new Resolution();
 			resos[i].height = heights[i];

@@ -17,7 +17,7 @@ public class Tut2 : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		speeds = new float[40];
-		for(int i=0; i<40; i++){
+		for(int i=0; i<speeds.Length; i++){
 			speeds[i] = 25;
 		}
 		forcers = GameObject.Find("Forcers").transform;

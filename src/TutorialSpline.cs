@@ -8,7 +8,7 @@ public class TutorialSpline : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		speeds = new float[40];
-		for(int i=0; i<40; i++){
+		for(int i=0; i<speeds.Length; i++){
 			speeds[i] = 4;
 		}
 	}
