@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 15 (tutorial), 16 (intro flow), 17 (title screen) and 19 (ending), through the example's scenes.
+// Tutorial, intro flow, title screen and ending, through the example's scenes.
 public class FlowTests {
 	[Fact]
 	public void IntroFlow_BedroomTriggersLeadToTheTitleAndAreSavedOnce () {

@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 (perfect cubes), 11 (perfect strides), 12 (portals), 18 (level exits and resets) and 20 (location save
-// and spawn), through the example's main level and tutorial. A boost (X) runs 20 m/s straight along the way.
+// Perfect cubes, perfect strides, portals, level exits and resets, and location save and spawn, through the
+// example's main level and tutorial. A boost (X) runs 20 m/s straight along the way.
 public class LevelTests {
 	// Starts the main level, turns by turn * 66 degrees after a second, and boosts (on frame 72).
 	static void Boosted (string turn) {

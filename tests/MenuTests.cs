@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 (pause menu) and 14 (display settings), clicked through the menu camera.
+// Pause menu and display settings, clicked through the menu camera.
 public class MenuTests {
 	static void OpenMenu () {
 		Play.Start("LoadMusic");

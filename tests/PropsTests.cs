@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 21 (capture camera), 22 (cigarette hand), 23 (spline followers) and 24 (props and trigger volumes).
+// Capture camera, cigarette hand, spline followers, and props and trigger volumes.
 public class PropsTests {
 	static Transform Find (string name) { return GameObject.Find(name).transform; }
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6 (rewind and forward), 7 (trail lifetime), 8 (water and wipe-out) and 9 (player sounds), in the main level.
+// Rewind and forward, trail lifetime, water and wipe-out, and player sounds, in the main level.
 public class RewindTests {
 	[Fact]
 	public void Rewind_MovesBackAndForthAlongTheTrailAndAClickResumesAndShattersTheCut () {

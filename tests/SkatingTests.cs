@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 (start a level), 2 (skate and steer), 3 (speed read-outs), 4 (jump, dive, landing) and 5 (boost),
+// Starting a level, skating and steering, speed read-outs, jump, dive and landing, and boost,
 // through the main level. The player spawns 5 cm above the floor and settles within 10 frames; mouse sensitivity 6
 // turns 6 degrees a frame.
 public class SkatingTests {
